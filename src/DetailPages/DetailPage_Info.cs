@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Resources;
-using ClassLibFacette;
 using log4net;
 using TacxRunFile;
 using OpponentProvider;
@@ -10,7 +9,7 @@ using TacxCourseInfo.NET;
 using TacxCourseInfo.NET.Abstract;
 using TacxCourseInfo.NET.HelperClass;
 
-namespace DetailPages
+namespace TacxCourseInfo.NET.DetailPages
 {
     /// <summary>
     /// Read-only detail page for the selected course. newPilotroute fills the fields, and the

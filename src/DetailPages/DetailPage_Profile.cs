@@ -4,7 +4,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace DetailPages
+namespace TacxCourseInfo.NET.DetailPages
 {
     /// <summary>
     /// Draws the elevation profile of the current route from its run file, thinning points to about

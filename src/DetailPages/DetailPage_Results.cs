@@ -6,7 +6,7 @@ using System.Data;
 using System.Resources;
 using System.Reflection;
 
-namespace DetailPages
+namespace TacxCourseInfo.NET.DetailPages
 {
     /// <summary>
     /// Results table for the current route. Sorted by duration, with the user's own rows
@@ -54,6 +54,7 @@ namespace DetailPages
             dcCheckboxColumn.Name = "chk";
 
             this.dataGridViewResults.CellClick += new DataGridViewCellEventHandler(this.dataGridViewResults_CellClick);
+            this.dataGridViewResults.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.dataGridViewResults_DataBindingComplete);
         }
 
         /// <summary>
@@ -86,29 +87,38 @@ namespace DetailPages
             // The control must be created before columns are styled and rows are coloured,
             // otherwise those settings can be lost while binding.
             if (!this.dataGridViewResults.Created) this.dataGridViewResults.CreateControl();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewResults)).EndInit();
+        }
+
+        /// <summary>
+        /// Runs after every binding of the grid: Mono binds it only once it is shown, and again
+        /// with new columns whenever it is shown anew.
+        /// </summary>
+        private void dataGridViewResults_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
             foreach (DataGridViewColumn dc in this.dataGridViewResults.Columns)
             {
                 dc.ReadOnly = true;
                 String name = dc.Name;
                 bool visible = true;
 
-                if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.id))
+                if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.hash))
                 {
                     dc.HeaderText = resManager.GetString("s0039");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.date)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.terrain)) 
                 {
                     dc.HeaderText = resManager.GetString("s0034");
                     visible = false;
 
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.distance)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.course)) 
                 { 
                     dc.HeaderText = resManager.GetString("s0082");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.calibration))
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.dist))
                 {
                     dc.HeaderText = resManager.GetString("s0045");
                     dc.DefaultCellStyle.Format = "#,0.0";
@@ -131,13 +141,13 @@ namespace DetailPages
                     dc.HeaderText = resManager.GetString("s0063");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.name)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.date)) 
                 {
                     dc.HeaderText = resManager.GetString("s0020");
                     dc.DefaultCellStyle.Format = "d";
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.terrain))
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.rider))
                 {
                     dc.HeaderText = resManager.GetString("s0030"); 
                     visible = true;
@@ -147,48 +157,48 @@ namespace DetailPages
                     dc.HeaderText = resManager.GetString("s0089");
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avg_watt)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avgWatt)) 
                 {
                     dc.HeaderText = resManager.GetString("s0009");
                     dc.DefaultCellStyle.Format = "#,0";
                     dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avg_speed)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avgCadence)) 
                 {
                     dc.HeaderText = resManager.GetString("s0008");
                     dc.DefaultCellStyle.Format = "#,0";
                     dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avg_cadence)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.avgSpeed)) 
                 {
                     dc.HeaderText = resManager.GetString("s0007");
                     dc.DefaultCellStyle.Format = "#,0";
                     dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.windDirection)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.windstrength)) 
                 {
                     dc.HeaderText = resManager.GetString("s0110");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.windStrength)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.winddirection)) 
                 {
                     dc.HeaderText = resManager.GetString("s0109");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.finished))
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.remark))
                 {
                     dc.HeaderText = resManager.GetString("s0006");
                     visible = true;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRunAdd), TacxCourseInfo.NET.Database.FieldsViewRunAdd.windDirection)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRunAdd), TacxCourseInfo.NET.Database.FieldsViewRunAdd.winDirectionText)) 
                 {
                     dc.HeaderText = resManager.GetString("s0109");
                     visible = false;
                 }
-                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRunAdd), TacxCourseInfo.NET.Database.FieldsViewRunAdd.windStrength)) 
+                else if (name == Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRunAdd), TacxCourseInfo.NET.Database.FieldsViewRunAdd.winStrengthText)) 
                 {
                     dc.HeaderText = resManager.GetString("s0110");
                     visible = false;
@@ -214,7 +224,6 @@ namespace DetailPages
             // Highlighting comes after binding and sorting, because row styles apply to the rows
             // as they are bound.
             markOwnResults(this.dataGridViewResults);
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewResults)).EndInit();
         }
 
         /// <summary>
@@ -311,8 +320,8 @@ namespace DetailPages
                 String teamName = string.Empty;
                 if (row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.team)].Value != null) teamName = row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.team)].Value.ToString();
                 String name = string.Empty;
-                // The name compared with the own name is read from the terrain column.
-                if(row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.terrain)].Value != null) name = row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.terrain)].Value.ToString();    
+                // The name compared with the own name is read from the rider column.
+                if(row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.rider)].Value != null) name = row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.rider)].Value.ToString();    
 
                 // Null cells become empty strings, so the comparison never throws on missing
                 // values.

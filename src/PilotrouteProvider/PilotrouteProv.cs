@@ -4,6 +4,11 @@ using System.Collections.Generic;
 namespace PilotrouteProvider
 {
     /// <summary>
+    /// Meldet die neu gewählte Strecke
+    /// </summary>
+    public delegate void EventHandler(object sender, TacxCourseInfo.NET.Course e);
+
+    /// <summary>
     /// Holds the selected course and announces each new selection to static subscribers.
     /// </summary>
     public class PilotrouteProv

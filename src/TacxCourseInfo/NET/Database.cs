@@ -395,7 +395,7 @@ namespace TacxCourseInfo.NET
                 ", course." + FieldsCourse.sumIncrease + " AS " + FieldsViewPilot.sumIncrease +
 
                 " FROM course INNER JOIN terrains ON course." + FieldsCourse.terrain + " = terrains." + FieldsTerrain.id + " WHERE course." + FieldsCourse.type + " = '" +
-                (int)Course.CourseType.Pilot + "' AND course." + FieldsCourse.finished + " = '1';"
+                (int)Course.CourseType.Route + "' AND course." + FieldsCourse.finished + " = '1';"
             );
 
             /* View Results */
@@ -620,7 +620,7 @@ namespace TacxCourseInfo.NET
                     execDbCommandNoResult("DELETE FROM terrains;");
                     break;
                 case ClearFlag.Routes:
-                    execDbCommandNoResult("DELETE FROM course WHERE " + FieldsCourse.type + " = " + (int)Course.CourseType.Pilot + ";");
+                    execDbCommandNoResult("DELETE FROM course WHERE " + FieldsCourse.type + " = " + (int)Course.CourseType.Route + ";");
                     break;
                 case ClearFlag.Runs:
                     execDbCommandNoResult("DELETE FROM course WHERE " + FieldsCourse.type + " = " + (int)Course.CourseType.Run + ";");
@@ -1232,7 +1232,7 @@ namespace TacxCourseInfo.NET
             log.Debug("Ermittle Datenbankstatistik");
             // Runs and routes are both course rows, told apart only by type.
             int runs = this.selectCount("course", FieldsCourse.type + " = '" + (int)Course.CourseType.Run + "'");
-            int routes = this.selectCount("course", FieldsCourse.type + " = '" + (int)Course.CourseType.Pilot + "'");
+            int routes = this.selectCount("course", FieldsCourse.type + " = '" + (int)Course.CourseType.Route + "'");
             int team = this.selectCount("team", null);
             int rider = this.selectCount("rider", null);
             int terrains = this.selectCount("terrains", null);
@@ -1419,7 +1419,7 @@ namespace TacxCourseInfo.NET
         public List<Course> getPilotRoutes()
         {
             log.Debug("Lese Pilotroutes");
-            return getCourse((int)Course.CourseType.Pilot);
+            return getCourse((int)Course.CourseType.Route);
         }
 
         /// <summary>
@@ -1734,6 +1734,15 @@ namespace TacxCourseInfo.NET
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Deletes the courses, runs and routes alike, whose rider row no longer exists.
+        /// </summary>
+        public void checkCourseWithoutRider()
+        {
+            log.Info("Prüfe Strecken ohne Fahrer");
+            execDbCommandNoResult("DELETE FROM course WHERE " + FieldsCourse.rider + " NOT IN (SELECT " + FieldsRider.id + " FROM rider);");
         }
 
         public void deleteRider(Rider rider)

@@ -294,8 +294,15 @@ namespace TacxCourseInfo.NET
             dataGridViewCourses.RowHeadersVisible = false;
 
             //sortieren
-            bindingSource.Sort = Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.VirtualDistance);
+            bindingSource.Sort = Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.dist);
+        }
 
+        /// <summary>
+        /// Runs after every binding of the grid: Mono binds it again, with new columns, when it is
+        /// shown and when a filter changes.
+        /// </summary>
+        private void dataGridViewCourses_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
             //Spalten Infotext und Headertext setzen
             for (int i = 0; i < dataGridViewCourses.ColumnCount; i++)
             {
@@ -306,7 +313,7 @@ namespace TacxCourseInfo.NET
                 // its header, format and visibility. Anything else is shown as "Unbenannt".
                 string col = dataGridViewCourses.Columns[i].Name;
                 bool visible = true;
-                if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.course))
+                if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.hash))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0039");
                     visible = false;
@@ -316,12 +323,12 @@ namespace TacxCourseInfo.NET
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0034");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.country))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.course))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0082");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.VirtualDistance))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.dist))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0045");
                     // The group and decimal separators come from the thread culture. Example:
@@ -330,7 +337,7 @@ namespace TacxCourseInfo.NET
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.runtime))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.duration))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0021");
                     // This format only applies when the cell value is a DateTime. Other value
@@ -338,22 +345,22 @@ namespace TacxCourseInfo.NET
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Format = "HH:mm:ss";
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.route))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.file))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0012");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.routeFile))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.path))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0063");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.GPSFilepath))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.date))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0020");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.height))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.avgWatt))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0009");
                     // "#,#" drops decimals and shows an empty cell for 0.
@@ -361,61 +368,61 @@ namespace TacxCourseInfo.NET
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.incline))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.avgCadence))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0008");
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Format = "#,0";
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.climb))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.avgSpeed))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0007");
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Format = "#,#.0";
                     dataGridViewCourses.Columns[col].DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopRight;
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.date_mod))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.windstrength))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0110");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.date_output))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.winddirection))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0109");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.maxheight))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.remark))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0006");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.minheight))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.course_uppercase))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0082");
                     visible = false;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.steepness))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.sumDecrease))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0036");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.surface))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.sumIncrease))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0081");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.user))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.countRuns))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0003");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.date))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.winDirectionText))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0109");
                     visible = true;
                 }
-                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.last_date))
+                else if (col == Enum.GetName(typeof(Database.FieldsViewPilotAdd), Database.FieldsViewPilotAdd.winStrengthText))
                 {
                     dataGridViewCourses.Columns[i].HeaderText = resManager.GetString("s0110");
                     visible = true;
@@ -658,7 +665,7 @@ namespace TacxCourseInfo.NET
                 db = Database.getInstance();
             
             //Selektierte abholen
-            Course course = db.getCourse(rowSel.Field<string>(Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.course)));
+            Course course = db.getCourse(rowSel.Field<string>(Enum.GetName(typeof(Database.FieldsViewPilot), Database.FieldsViewPilot.hash)));
             //übergeben
             pilotrouteprovider.setPilotroute(course);
         }
@@ -795,6 +802,7 @@ namespace TacxCourseInfo.NET
             resources.ApplyResources(this.dataGridViewCourses, "dataGridViewCourses");
             this.dataGridViewCourses.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewCourses.Name = "dataGridViewCourses";
+            this.dataGridViewCourses.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dataGridViewCourses_DataBindingComplete);
             // 
             // splitDetails
             // 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using TacxCourseInfo.NET.HelperClass;
-using TacxRunFile.DataInterface;
 
 namespace TacxCourseInfo.NET
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 using log4net;
-using ClassLibFacette;
 using TacxRunFile;
 using System.IO;
 using TacxCourseInfo.NET.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ClassLibFacette;
 using log4net;
 using TacxRunFile;
 using System.IO;
@@ -116,8 +115,8 @@ namespace TacxCourseInfo.NET.Forms
 
                 // progressbar
                 worker.ReportProgress(0, course.getPath());
-                // Only getPath() is tested here, with no file name appended.
-                if (!File.Exists(course.getPath()))
+                // The file is path plus file name, as Form_CheckDB builds it.
+                if (!File.Exists(course.getPath() + "\\" + course.getFile()))
                 {
                     missing.Add(course);
                 }

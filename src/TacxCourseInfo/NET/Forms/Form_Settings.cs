@@ -83,8 +83,8 @@ namespace TacxCourseInfo.NET.Forms
 		}
 
 		/// <summary>
-		/// Every page writes its values, then the dialog closes. Cancel skips this, but a language
-		/// choice has already switched the UI culture when it was selected.
+		/// Every page writes its values, then the dialog closes. Cancel skips this, but a confirmed
+		/// language choice has already been stored and the program restarted.
 		/// </summary>
 		private void bSave_Click(object sender, EventArgs e)
 		{

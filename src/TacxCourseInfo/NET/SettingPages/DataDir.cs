@@ -129,6 +129,13 @@ namespace TacxCourseInfo.NET.SettingPages
 
                 //Kopieren der DB
                 Database db = Database.getInstance();
+                // On a first start there is no database in the old folder yet (exsits() then
+                // closes the connection): the new folder is simply taken, nothing is moved.
+                if(!db.exsits()) {
+                    Settings.Default.dataDir = tbDataDir.Text;
+                    Settings.Default.Save();
+                    return;
+                }
                 // The database and the log files are closed before copying, so the database file
                 // can be copied and the old folder deleted.
                 db.closeDB();
@@ -183,13 +190,7 @@ namespace TacxCourseInfo.NET.SettingPages
                     //Resultat auswerten
                     if(dResult == DialogResult.Yes) {
                         //Hauptfenster holen 
-                        Control pControl = (Control)(this.Controls.Owner.GetContainerControl());
-                        // The loop walks up the container controls until it reaches the wizard
-                        // form.
-                        while(!(pControl is Form_SettingWizard)) {
-                            pControl = (Control)pControl.Controls.Owner.GetContainerControl();
-                        }
-                        Form_SettingWizard sw = (Form_SettingWizard)pControl.Controls.Owner.GetContainerControl();
+                        Form_SettingWizard sw = (Form_SettingWizard)this.FindForm();
                         sw.loadSettings();
                     }
                     else {

@@ -40,8 +40,7 @@ namespace TacxCourseInfo.NET.SettingPages
 		/// </summary>
 		private void addLanguages()
 		{
-			// Entries are built from the install folder's subfolder names, so a language is listed
-			// only if its folder exists.
+			// HelperClass.Language offers Deutsch and English.
 			string[] languages = HelperClass.Language.getAvailableLanguages();
 			foreach (string language in languages)
 			{
@@ -50,7 +49,7 @@ namespace TacxCourseInfo.NET.SettingPages
 			//ohne Einstellung gilt die Sprache des Betriebssystems
 			if (TacxCourseInfo.NET.Properties.Settings.Default.Language == string.Empty)
 			{
-				// An empty setting is filled with the system culture name in memory. It is
+				// An empty setting is filled with the default culture "en" in memory. It is
 				// persisted only when something calls Settings.Default.Save.
 				TacxCourseInfo.NET.Properties.Settings.Default.Language = HelperClass.Language.getDefaultCulture();
 			}
@@ -59,8 +58,9 @@ namespace TacxCourseInfo.NET.SettingPages
 		}
 
 		/// <summary>
-		/// Wired after addLanguages selects the stored language, so only later selections switch
-		/// the culture. saveSettings is empty, so this page does not store the choice.
+		/// Wired after addLanguages selects the stored language, so only later selections count.
+		/// changeLanguage asks, stores the choice in Settings.Language and restarts the program,
+		/// so saveSettings has nothing left to store.
 		/// </summary>
 		private void cbLanguage_SelectedIndexChanged(object sender, EventArgs e)
 		{

@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TacxCourseInfo.NET;
+using TacxCourseInfo.NET.Forms;
+using TacxCourseInfo.NET.HelperClass;
+using Xunit;
+
+namespace TacxCourseInfo.Tests
+{
+    public class ImportTests : TestSupport
+    {
+        [Fact]
+        public void new_files_are_imported_with_the_values_of_the_file()
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            writeFile("route", "Atlantis", "Hills", "Anna", durationSeconds: 754.6);
+            writeFile("route", "Atlantis", "Hills", "Ben", notFinished: true, rise: 5);
+
+            import(GetFileslist.PilotRoutes());
+            import(GetFileslist.Runs());
+
+            Course route = db.getPilotRoutes().Single();
+            Assert.Equal("Hills", route.getName());
+            Assert.Equal("Atlantis", route.getTerrain().getName());
+            Assert.Equal(2000, route.getDistance());
+            Assert.Equal(100, route.getSumIncrease());
+            Assert.Equal(90, route.getSumDecrease());
+            // the route file counts as a result of its pilot too
+            Assert.Equal(3, db.getRuns().Count);
+            Course anna = db.getRuns().Single(c => c.getRider().getName() == "Anna");
+            Assert.Equal(755, anna.getDuration());
+            Assert.Equal("Team Anna", anna.getRider().getTeam().getName());
+            Assert.False(db.getRuns().Single(c => c.getRider().getName() == "Ben").isFinished());
+        }
+
+        [Fact]
+        public void startup_check_removes_only_the_runs_whose_file_is_gone()
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            writeFile("route", "Atlantis", "Hills", "Anna");
+            string gone = writeFile("route", "Atlantis", "Hills", "Ben", rise: 5);
+            import(GetFileslist.PilotRoutes());
+            import(GetFileslist.Runs());
+            File.Delete(gone);
+
+            new Form_CheckDelFiles(Form_CheckDelFiles.Modus.Run, "check").ShowDialog();
+            new Form_CheckDelFiles(Form_CheckDelFiles.Modus.Course, "check").ShowDialog();
+
+            Assert.Equal(new[] { "Anna", "Pilot" }, db.getRuns().Select(c => c.getRider().getName()).OrderBy(n => n));
+            Assert.Single(db.getPilotRoutes());
+        }
+
+        [Fact]
+        public void reread_of_runs_only_keeps_the_routes_and_reads_the_runs_again()
+        {
+            string route = writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            string run = writeFile("route", "Atlantis", "Hills", "Anna");
+            closeDialogs(() => new Form_RereadFiles(true));
+            Assert.Single(db.getPilotRoutes());
+            Assert.Equal(2, db.getRuns().Count);
+            File.Delete(route);
+            File.Delete(run);
+            writeFile("route", "Atlantis", "Hills", "Ben", rise: 5);
+
+            Form_RereadFiles reread = new Form_RereadFiles();
+            ((CheckBox)field(reread, "cbCourse")).Checked = false;
+            closeDialogs(() => call(reread, "buStart_Click", reread, EventArgs.Empty));
+
+            Assert.Single(db.getPilotRoutes());
+            Assert.Equal("Ben", db.getRuns().Single().getRider().getName());
+        }
+
+        [Fact]
+        public void check_database_removes_what_has_no_file_no_rider_or_no_course()
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            writeFile("route", "Atlantis", "Hills", "Anna");
+            string gone = writeFile("route", "Atlantis", "Hills", "Ben", rise: 5);
+            import(GetFileslist.PilotRoutes());
+            import(GetFileslist.Runs());
+            File.Delete(gone);
+            db.execDbCommandNoResult("DELETE FROM rider WHERE name = 'Anna';");
+            DbStat before = db.getDbStat();
+
+            Form_CheckDB check = new Form_CheckDB();
+            foreach (string box in new[] { "cbMissingFiles", "chTeamMissingRider", "cbRiderMissingCourse", "cbRiderMissingTeam", "cbCourseMissingRider" })
+                ((CheckBox)field(check, box)).Checked = true;
+            var shown = closeDialogs(() => call(check, "bu_Start_Click", check, EventArgs.Empty));
+
+            Assert.Equal(3, before.countRun);
+            Assert.Equal("Pilot", db.getRuns().Single().getRider().getName());
+            Assert.Single(db.getPilotRoutes());
+            Assert.Equal(1, db.getDbStat().countRider);
+            Assert.Contains(((System.Resources.ResourceManager)field(typeof(Form_CheckDB), "resManager")).GetString("s0026"), shown);
+        }
+
+        [Fact]
+        public void statistics_show_the_counts()
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            writeFile("pilotroute", "Callisto", "Coast", "Pilot", rise: 3);
+            writeFile("route", "Atlantis", "Hills", "Anna");
+            import(GetFileslist.Runs());
+            import(GetFileslist.PilotRoutes());
+
+            Form_DBStat stat = new Form_DBStat();
+
+            Assert.Equal("2", ((Label)field(stat, "lbCountPilotroutes")).Text);
+            Assert.Equal("3", ((Label)field(stat, "lbCountRuns")).Text);
+            Assert.Equal("2", ((Label)field(stat, "lbCountRiders")).Text);
+            Assert.Equal("2", ((Label)field(stat, "lbCountTeams")).Text);
+            Assert.Equal("2", ((Label)field(stat, "lbCountTerrains")).Text);
+        }
+    }
+}
