@@ -151,6 +151,8 @@ namespace TacxCourseInfo.NET.SettingPages
                 // the application then restarts with the new path.
                 Directory.Delete(oldDataDir, true);
                 Application.Restart();
+                // Under Mono, Application.Exit called from a dialog leaves the old process running.
+                Environment.Exit(0);
             }
         }
 
