@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using TacxCourseInfo.NET;
+using TacxCourseInfo.NET.Forms;
+using Xunit;
+
+namespace TacxCourseInfo.Tests
+{
+    public class SettingsTests : TestSupport
+    {
+        [Fact]
+        public void wizard_shows_the_required_pages_and_finish_creates_the_database_and_imports()
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            Form_SettingWizard wizard = new Form_SettingWizard();
+            // the values of a database found in the chosen data folder
+            wizard.loadSettings();
+            ArrayList pages = (ArrayList)field(wizard, "pages");
+            Action next = () => call(wizard, "bNext_Click", wizard, EventArgs.Empty);
+
+            next();
+            next();
+            Assert.Equal(1, field(wizard, "activePage"));
+            ((CheckBox)field(pages[1], "cbAccept")).Checked = true;
+            next();
+            next();
+            Assert.Equal("TacxDirs", pages[(int)field(wizard, "activePage")].GetType().Name);
+            call(wizard, "bBack_Click", wizard, EventArgs.Empty);
+            Assert.Equal("OnlyNeeded", pages[(int)field(wizard, "activePage")].GetType().Name);
+            ((TextBox)field(pages[6], "tbOwnName")).Text = "Anna";
+            Database.delete();
+            closeDialogs(() => call(wizard, "bReady_Click", wizard, EventArgs.Empty));
+
+            Database created = Database.getInstance();
+            Assert.Equal("Anna", created.getPropertie(guid, Database.Prop.OwnName));
+            Assert.Equal(tacxDir, created.getPropertie(guid, Database.Prop.DirTacx));
+            Assert.Equal("Hills", Assert.Single(created.getPilotRoutes()).getName());
+        }
+
+        [Fact]
+        public void settings_dialog_shows_the_stored_values_and_saves_changes()
+        {
+            db.setPropertie(guid, Database.Prop.OwnName, "Anna");
+            Form_Settings dialog = new Form_Settings();
+            string shown = null;
+            Timer user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                if (!dialog.Visible) return;
+                user.Stop();
+                TextBox name = (TextBox)field(field(dialog, "page4"), "tbOwnName");
+                shown = name.Text;
+                name.Text = "Ben";
+                call(dialog, "bSave_Click", dialog, EventArgs.Empty);
+            };
+            user.Start();
+            dialog.ShowDialog();
+            user.Dispose();
+
+            Assert.Equal(7, ((TabControl)field(dialog, "tabSettings")).TabCount);
+            Assert.Equal("Anna", shown);
+            Assert.Equal("Ben", db.getPropertie(guid, Database.Prop.OwnName));
+        }
+    }
+}
