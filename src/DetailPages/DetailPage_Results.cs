@@ -87,6 +87,10 @@ namespace TacxCourseInfo.NET.DetailPages
             // The control must be created before columns are styled and rows are coloured,
             // otherwise those settings can be lost while binding.
             if (!this.dataGridViewResults.Created) this.dataGridViewResults.CreateControl();
+            // A grid bound before keeps its columns and gets its rows anew here, under Mono without
+            // a DataBindingComplete; a grid never shown is bound, and marked, once it is shown.
+            if (this.dataGridViewResults.Columns.Contains(Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.rider)))
+                markOwnResults(this.dataGridViewResults);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewResults)).EndInit();
         }
 

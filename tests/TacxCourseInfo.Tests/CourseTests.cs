@@ -71,6 +71,8 @@ namespace TacxCourseInfo.Tests
             db.setPropertie(guid, Database.Prop.OwnName, "Rider2");
             db.setPropertie(guid, Database.Prop.OwnTeam, "Team Rider2");
             importAndStart(2);
+            openDetails("Coast");
+            ((TabControl)field(main, "tabControlMain")).SelectedIndex = 0;
 
             DataGridView results = openDetails("Hills");
 
