@@ -29,11 +29,19 @@ namespace TacxCourseInfo.Tests
             call(wizard, "bBack_Click", wizard, EventArgs.Empty);
             Assert.Equal("OnlyNeeded", pages[(int)field(wizard, "activePage")].GetType().Name);
             ((TextBox)field(pages[6], "tbOwnName")).Text = "Anna";
+            ((CheckBox)field(pages[8], "cbInWindow")).Checked = true;
+            ((TextBox)field(pages[8], "tbWindowWidth")).Text = "1024";
+            ((TextBox)field(pages[8], "tbWindowHight")).Text = "768";
             Database.delete();
             closeDialogs(() => call(wizard, "bReady_Click", wizard, EventArgs.Empty));
+            // the main window goes on after the wizard as at a first start
+            new Form_Main();
 
             Database created = Database.getInstance();
             Assert.Equal("Anna", created.getPropertie(guid, Database.Prop.OwnName));
+            Assert.Equal("True", created.getPropertie(guid, Database.Prop.StartInWindowmode));
+            Assert.Equal("1024", created.getPropertie(guid, Database.Prop.WindowWidth));
+            Assert.Equal("768", created.getPropertie(guid, Database.Prop.WindowHeight));
             Assert.Equal(tacxDir, created.getPropertie(guid, Database.Prop.DirTacx));
             Assert.Equal("Hills", Assert.Single(created.getPilotRoutes()).getName());
         }

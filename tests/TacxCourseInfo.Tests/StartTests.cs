@@ -12,7 +12,7 @@ namespace TacxCourseInfo.Tests
         [Fact]
         public void start_upgrades_database_1_0_to_1_1_with_window_defaults()
         {
-            Assert.Equal("1.0", db.getPropertie(guid, Database.Prop.DbVer));
+            db.setPropertie(guid, Database.Prop.DbVer, "1.0");
 
             new Form_Main();
 

@@ -422,7 +422,7 @@ namespace TacxCourseInfo.NET
             // Settings are seeded only when a file is new. Each key carries the assembly GUID as
             // prefix, and DbVer records the schema version written here.
             string guid = Program.getAssemblyGUID();
-            setPropertie(guid, Prop.DbVer, "1.0");            
+            setPropertie(guid, Prop.DbVer, "1.1");            
             setPropertie(guid, Prop.DirTacx, "C:\\Programme\\Tacx");
             setPropertie(guid, Prop.DirPilot, "");
             setPropertie(guid, Prop.DirRun, "");
