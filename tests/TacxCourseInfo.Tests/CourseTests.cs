@@ -61,8 +61,14 @@ namespace TacxCourseInfo.Tests
             Assert.Equal(new[] { "Hills" }, listed());
             regions.SelectedItem = "";
             Assert.Equal(2, listed().Length);
-            ((TextBox)field(main, "textBox1")).Text = "oAs";
+            TextBox name = (TextBox)field(main, "textBox1");
+            name.Text = "oAs";
             Assert.Equal(new[] { "Coast" }, listed());
+            name.Text = "o'x";
+            Assert.Empty(listed());
+            name.Text = "";
+            Assert.Equal(new[] { "Coast", "Hills" }, listed());
+            Assert.Equal(2, grid.Rows.Count);
         }
 
         [Fact]

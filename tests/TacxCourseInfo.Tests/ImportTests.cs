@@ -73,6 +73,19 @@ namespace TacxCourseInfo.Tests
         }
 
         [Fact]
+        public void reread_with_no_files_closes_the_reading_window_by_itself()
+        {
+            Form_RereadFiles reread = new Form_RereadFiles();
+            // the dialog the user clicks in is the active form, as Tools → Reread or the wizard's Finish
+            reread.Shown += (s, e) => { reread.Activate(); reread.BeginInvoke((Action)(() => call(reread, "buStart_Click", reread, EventArgs.Empty))); };
+
+            var shown = closeDialogs(() => reread.ShowDialog());
+
+            Assert.DoesNotContain(((System.Resources.ResourceManager)field(typeof(Form_RereadFiles), "resManager")).GetString("s0013"), shown);
+            Assert.Contains(new Form_DBStat().Text, shown);
+        }
+
+        [Fact]
         public void check_database_removes_what_has_no_file_no_rider_or_no_course()
         {
             writeFile("pilotroute", "Atlantis", "Hills", "Pilot");

@@ -65,19 +65,20 @@ namespace TacxCourseInfo.Tests
         }
 
         /// <summary>
-        /// Runs a job and closes the message boxes and statistics windows it opens on its way;
-        /// returns their titles.
+        /// Runs a job and closes the message boxes and statistics windows it opens on its way,
+        /// and a reading window still open after ten seconds; returns their titles.
         /// </summary>
         protected static List<string> closeDialogs(Action job)
         {
             List<string> seen = new List<string>();
+            DateTime hang = DateTime.Now.AddSeconds(10);
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
                 {
                     Form f = Application.OpenForms[i];
-                    if (f.GetType().Name == "MessageBoxForm" || f is TacxCourseInfo.NET.Forms.Form_DBStat)
+                    if (f.GetType().Name == "MessageBoxForm" || f is TacxCourseInfo.NET.Forms.Form_DBStat || (f is TacxCourseInfo.NET.Forms.Form_CheckNewFiles && DateTime.Now > hang))
                     {
                         seen.Add(f.Text);
                         f.Close();

@@ -800,6 +800,7 @@ namespace TacxCourseInfo.NET
             // dataGridViewCourses
             // 
             resources.ApplyResources(this.dataGridViewCourses, "dataGridViewCourses");
+            this.dataGridViewCourses.AllowUserToAddRows = false;
             this.dataGridViewCourses.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewCourses.Name = "dataGridViewCourses";
             this.dataGridViewCourses.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dataGridViewCourses_DataBindingComplete);

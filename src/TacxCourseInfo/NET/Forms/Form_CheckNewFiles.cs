@@ -153,7 +153,9 @@ namespace TacxCourseInfo.NET.Forms
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            this.Close();
+            // Setting the result ends the modal dialog even while the calling dialog is still the
+            // active form, where Mono ignores Close().
+            this.DialogResult = DialogResult.OK;
         }
     }
 }
