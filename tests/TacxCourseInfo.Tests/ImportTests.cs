@@ -14,12 +14,7 @@ namespace TacxCourseInfo.Tests
         [Fact]
         public void new_files_are_imported_with_the_values_of_the_file()
         {
-            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
-            writeFile("route", "Atlantis", "Hills", "Anna", durationSeconds: 754.6);
-            writeFile("route", "Atlantis", "Hills", "Ben", notFinished: true, rise: 5);
-
-            import(GetFileslist.PilotRoutes());
-            import(GetFileslist.Runs());
+            importHills(754.6, true);
 
             Course route = db.getPilotRoutes().Single();
             Assert.Equal("Hills", route.getName());
@@ -38,12 +33,7 @@ namespace TacxCourseInfo.Tests
         [Fact]
         public void startup_check_removes_only_the_runs_whose_file_is_gone()
         {
-            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
-            writeFile("route", "Atlantis", "Hills", "Anna");
-            string gone = writeFile("route", "Atlantis", "Hills", "Ben", rise: 5);
-            import(GetFileslist.PilotRoutes());
-            import(GetFileslist.Runs());
-            File.Delete(gone);
+            File.Delete(importHills());
 
             new Form_CheckDelFiles(Form_CheckDelFiles.Modus.Run, "check").ShowDialog();
             new Form_CheckDelFiles(Form_CheckDelFiles.Modus.Course, "check").ShowDialog();
@@ -88,12 +78,7 @@ namespace TacxCourseInfo.Tests
         [Fact]
         public void check_database_removes_what_has_no_file_no_rider_or_no_course()
         {
-            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
-            writeFile("route", "Atlantis", "Hills", "Anna");
-            string gone = writeFile("route", "Atlantis", "Hills", "Ben", rise: 5);
-            import(GetFileslist.PilotRoutes());
-            import(GetFileslist.Runs());
-            File.Delete(gone);
+            File.Delete(importHills());
             db.execDbCommandNoResult("DELETE FROM rider WHERE name = 'Anna';");
             DbStat before = db.getDbStat();
 

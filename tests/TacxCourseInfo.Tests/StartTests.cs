@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Resources;
 using System.Threading;
 using TacxCourseInfo.NET;
+using TacxCourseInfo.NET.HelperClass;
 using TacxCourseInfo.NET.Properties;
 using Xunit;
 
@@ -38,16 +39,23 @@ namespace TacxCourseInfo.Tests
         }
 
         [Fact]
-        public void stored_language_selects_the_german_string_table_at_start()
+        public void stored_language_selects_the_german_string_table_at_start_and_keeps_the_imported_files()
         {
             CultureInfo ui = Thread.CurrentThread.CurrentUICulture, culture = Thread.CurrentThread.CurrentCulture;
-            Settings.Default.Language = TacxCourseInfo.NET.HelperClass.Language.translateLanguageToCulture("Deutsch");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en");
+            // positions such as 100.5, written "100,5" in German
+            importHills();
+            db.setPropertie(guid, Database.Prop.CheckNewCourse, "True");
+            db.setPropertie(guid, Database.Prop.CheckNewRuns, "True");
+            Settings.Default.Language = Language.translateLanguageToCulture("Deutsch");
             try
             {
                 new Form_Main();
                 ResourceManager strings = (ResourceManager)field(typeof(Form_Main), "resManager");
                 Assert.Equal("de", Thread.CurrentThread.CurrentUICulture.Name);
                 Assert.NotEqual(strings.GetString("s0082", CultureInfo.InvariantCulture), strings.GetString("s0082"));
+                Assert.Single(db.getPilotRoutes());
+                Assert.Equal(3, db.getRuns().Count);
             }
             finally
             {

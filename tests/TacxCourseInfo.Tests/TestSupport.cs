@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using TacxCourseInfo.NET;
+using TacxCourseInfo.NET.HelperClass;
 using TacxCourseInfo.NET.Properties;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -51,9 +52,23 @@ namespace TacxCourseInfo.Tests
             string file = Path.Combine(folder, course + "-" + rider + ".imf");
             var points = new List<float[]>();
             for (int i = 0; i < 20; i++)
-                points.Add(new float[] { i * 100, 50 + (i < 10 ? i * rise : (20 - i) * rise), i + rider[0], 200, 30, 90 });
+                points.Add(new float[] { i * 100.5f, 50 + (i < 10 ? i * rise : (20 - i) * rise), i + rider[0], 200, 30, 90 });
             ImfFileWriter.write(file, rider, "Team " + rider, course, terrain, distance, new DateTime(2026, 5, 1, 10, 0, 0), durationSeconds, 12, 90, notFinished, points);
             return file;
+        }
+
+        /// <summary>
+        /// Writes the route Hills in Atlantis and the runs of Anna and Ben on it, and imports them;
+        /// returns Ben's file.
+        /// </summary>
+        protected string importHills(double annaSeconds = 600, bool benNotFinished = false)
+        {
+            writeFile("pilotroute", "Atlantis", "Hills", "Pilot");
+            writeFile("route", "Atlantis", "Hills", "Anna", durationSeconds: annaSeconds);
+            string ben = writeFile("route", "Atlantis", "Hills", "Ben", notFinished: benNotFinished, rise: 5);
+            import(GetFileslist.PilotRoutes());
+            import(GetFileslist.Runs());
+            return ben;
         }
 
         /// <summary>

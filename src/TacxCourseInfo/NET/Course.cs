@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using TacxRunFile;
 
@@ -207,24 +208,24 @@ namespace TacxCourseInfo.NET
                 for (fcd = runFile.getNextCourseData(); fcd != null; fcd = runFile.getNextCourseData())
                 {
                     // Values are written back to back with no separator, so the hash depends on
-                    // their exact text form, which Convert.ToString takes from the current
-                    // culture.
-                    sw.Write(Convert.ToString(fcd.getCor_x()));
-                    sw.Write(Convert.ToString(fcd.getCor_y()));
-                    sw.Write(Convert.ToString(fcd.getCor_z()));
-                    sw.Write(Convert.ToString(fcd.getAlpha()));
-                    sw.Write(Convert.ToString(fcd.getBeta()));
+                    // their exact text form; the invariant culture keeps it the same in every
+                    // language.
+                    sw.Write(Convert.ToString(fcd.getCor_x(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(fcd.getCor_y(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(fcd.getCor_z(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(fcd.getAlpha(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(fcd.getBeta(), CultureInfo.InvariantCulture));
                 }
             }
             else
             {
                 for (frd = runFile.getNextRideData(); frd != null; frd = runFile.getNextRideData())
                 {
-                    sw.Write(Convert.ToString(frd.getCor_x()));
-                    sw.Write(Convert.ToString(frd.getCor_y()));
-                    sw.Write(Convert.ToString(frd.getCor_z()));
-                    sw.Write(Convert.ToString(frd.getAlpha()));
-                    sw.Write(Convert.ToString(frd.getBeta()));
+                    sw.Write(Convert.ToString(frd.getCor_x(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(frd.getCor_y(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(frd.getCor_z(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(frd.getAlpha(), CultureInfo.InvariantCulture));
+                    sw.Write(Convert.ToString(frd.getBeta(), CultureInfo.InvariantCulture));
                 }
             }
 
