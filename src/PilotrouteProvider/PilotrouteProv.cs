@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace PilotrouteProvider
 {
     /// <summary>
-    /// Meldet die neu gewählte Strecke
+    /// Announces the newly selected course.
     /// </summary>
     public delegate void EventHandler(object sender, TacxCourseInfo.NET.Course e);
 

@@ -22,12 +22,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// </summary>
     public enum IntervalAutoMode
     {
-        FixedCount,
         VariableCount
     }
 
     /// <summary>
-    /// Control that draws the axes of its first chart area and every line series in it.
+    /// Zeichnet die Achsen der ersten Chart-Area und jede Linienserie darin
     /// </summary>
     public class Chart : Control, ISupportInitialize
     {
@@ -187,7 +186,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>
-    /// Chart areas of a chart, found by index or by name.
+    /// Chart-Areas eines Charts, nach Index oder Name
     /// </summary>
     public class ChartAreaCollection : List<ChartArea>
     {
@@ -309,7 +308,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>
-    /// Series of a chart, found by index or by name.
+    /// Serien eines Charts, nach Index oder Name
     /// </summary>
     public class SeriesCollection : List<Series>
     {

@@ -1,6 +1,5 @@
 // Stand-in for the trainer software's run-file reader (TacxRunFile), which cannot be had here.
-// It reads the .imf layout below, which this stand-in has chosen where the public facts stop;
-// the tests (ImfFileWriter) write their files the same way.
+// It reads the .imf layout below; the tests (ImfFileWriter) write their files the same way.
 //
 // All numbers little-endian; text = fixed-length UTF-16 char array, padded with zeros.
 //   Header (8 bytes):   Int16 file fingerprint, Int16 version, Int32 number of blocks

@@ -1,5 +1,3 @@
-using System.Text;
-using System.Windows.Forms;
 using System.Resources;
 
 namespace TacxCourseInfo.NET.OptionPages
