@@ -75,6 +75,7 @@ namespace TacxCourseInfo.NET.DetailPages
             this.dataGridViewResults.MultiSelect = false;
             this.dataGridViewResults.Dock = DockStyle.Fill;
             this.dataGridViewResults.RowHeadersVisible = false;
+            this.dataGridViewResults.AllowUserToAddRows = false;
 
             // Adding a control already in the collection is ignored by Windows Forms, so repeated
             // route changes do not stack grids.

@@ -86,7 +86,7 @@ namespace TacxCourseInfo.Tests
             Assert.Equal("Atlantis", ((TextBox)field(info, "tbTerrain")).Text);
             Assert.Equal("Hills", ((TextBox)field(info, "tbCourse")).Text);
             Assert.Equal((5.0).ToString("n"), ((TextBox)field(info, "tbLength")).Text);
-            string[] riders = results.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells["rider"].Value).ToArray();
+            string[] riders = results.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["rider"].Value).ToArray();
             // the route's own ride (600 s) counts as a result too
             Assert.Equal(new[] { "Pilot", "Rider2", "Rider1" }, riders);
             Assert.Equal(Color.Yellow, results.Rows[1].DefaultCellStyle.BackColor);
@@ -111,6 +111,10 @@ namespace TacxCourseInfo.Tests
             Assert.False((bool)results.Rows[5].Cells[0].Value);
             Assert.False((bool)results.Rows[0].Cells[0].Value);
             Assert.Equal(4, OpponentProvider.OpponentProv.getInstance().getOpponetsList().Count);
+
+            // the last row the grid shows is a result, as the user clicks it
+            call(page, "dataGridViewResults_CellClick", results, new DataGridViewCellEventArgs(0, results.Rows.Count - 1));
+            Assert.Equal(5, OpponentProvider.OpponentProv.getInstance().getOpponetsList().Count);
         }
     }
 }
