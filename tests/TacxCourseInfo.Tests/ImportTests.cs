@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -60,6 +62,30 @@ namespace TacxCourseInfo.Tests
 
             Assert.Single(db.getPilotRoutes());
             Assert.Equal("Ben", db.getRuns().Single().getRider().getName());
+
+            // with neither box ticked nothing is cleared
+            ((CheckBox)field(reread, "cbRun")).Checked = false;
+            closeDialogs(() => call(reread, "buStart_Click", reread, EventArgs.Empty));
+            Assert.Single(db.getPilotRoutes());
+        }
+
+        [Fact]
+        public void cancel_while_the_files_are_read_leaves_the_database_as_it_was()
+        {
+            string ben = importHills();
+            File.Delete(ben);
+            File.Delete(ben.Replace("Ben", "Anna"));
+            string coast = writeFile("pilotroute", "Callisto", "Coast", "Pilot", rise: 3);
+            // the user clicks Cancel while the first file is read
+            var worker = new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+            worker.ProgressChanged += (s, e) => worker.CancelAsync();
+            var files = new List<ImfList> { new ImfList(coast, Course.CourseType.Route), GetFileslist.PilotRoutes().First(f => f.path.Contains("Hills")) };
+
+            call(new Form_CheckNewFiles(new List<ImfList>(), "import"), "backgroundWorker1_DoWork", worker, new DoWorkEventArgs(files));
+            call(new Form_CheckDelFiles(Form_CheckDelFiles.Modus.Course, "check"), "backgroundWorker1_DoWork", worker, new DoWorkEventArgs(db.getRuns().OrderBy(c => c.getRider().getName()).ToList()));
+
+            Assert.Equal("Hills", db.getPilotRoutes().Single().getName());
+            Assert.Equal(3, db.getRuns().Count);
         }
 
         [Fact]

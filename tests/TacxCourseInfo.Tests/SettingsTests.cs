@@ -1,8 +1,11 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Windows.Forms;
 using TacxCourseInfo.NET;
 using TacxCourseInfo.NET.Forms;
+using TacxCourseInfo.NET.Properties;
+using TacxCourseInfo.NET.SettingPages;
 using Xunit;
 
 namespace TacxCourseInfo.Tests
@@ -44,6 +47,29 @@ namespace TacxCourseInfo.Tests
             Assert.Equal("768", created.getPropertie(guid, Database.Prop.WindowHeight));
             Assert.Equal(tacxDir, created.getPropertie(guid, Database.Prop.DirTacx));
             Assert.Equal("Hills", Assert.Single(created.getPilotRoutes()).getName());
+        }
+
+        [Fact]
+        public void data_folder_page_takes_an_existing_folder_as_it_is_and_reports_one_it_cannot_make()
+        {
+            string dbFile = Database.getDbPath();
+            string other = Path.Combine(dir, "other");
+            Directory.CreateDirectory(other);
+            DataDir page = new DataDir();
+            TextBox folder = (TextBox)field(page, "tbDataDir");
+
+            folder.Text = other;
+            bool complete = false;
+            Assert.Empty(closeDialogs(() => complete = page.isComplete()));
+            Assert.True(complete);
+            Assert.True(File.Exists(dbFile));
+            Assert.Equal(other, Settings.Default.dataDir);
+
+            // a folder below a file cannot be made
+            folder.Text = Path.Combine(dbFile, "sub");
+            var shown = closeDialogs(() => complete = page.isComplete(), DialogResult.Yes);
+            Assert.False(complete);
+            Assert.Contains(((System.Resources.ResourceManager)field(typeof(DataDir), "resManager")).GetString("s0031"), shown);
         }
 
         [Fact]

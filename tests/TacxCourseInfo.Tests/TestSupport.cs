@@ -81,9 +81,10 @@ namespace TacxCourseInfo.Tests
 
         /// <summary>
         /// Runs a job and closes the message boxes and statistics windows it opens on its way,
-        /// and a reading window still open after ten seconds; returns their titles.
+        /// and a reading window still open after ten seconds; returns their titles. A message box
+        /// gets the answer when one is given.
         /// </summary>
-        protected static List<string> closeDialogs(Action job)
+        protected static List<string> closeDialogs(Action job, DialogResult answer = DialogResult.None)
         {
             List<string> seen = new List<string>();
             DateTime hang = DateTime.Now.AddSeconds(10);
@@ -96,7 +97,8 @@ namespace TacxCourseInfo.Tests
                     if (f.GetType().Name == "MessageBoxForm" || f is TacxCourseInfo.NET.Forms.Form_DBStat || (f is TacxCourseInfo.NET.Forms.Form_CheckNewFiles && DateTime.Now > hang))
                     {
                         seen.Add(f.Text);
-                        f.Close();
+                        if (answer != DialogResult.None && f.GetType().Name == "MessageBoxForm") f.DialogResult = answer;
+                        else f.Close();
                     }
                 }
             };

@@ -228,8 +228,8 @@ namespace TacxCourseInfo.NET
 
         /// <summary>
         /// Reports whether the course table exists. As a side effect, a file without that table,
-        /// such as one left by an interrupted import, is closed and deleted so that createDB can
-        /// build a fresh schema.
+        /// such as one left by an interrupted import, or one the query cannot read, is closed and
+        /// deleted so that createDB can build a fresh schema.
         /// </summary>
         public bool exsits()
         {
@@ -266,6 +266,7 @@ namespace TacxCourseInfo.NET
                 catch (Exception e)
                 {
                     log.Error("SQL Fehler:", e);
+                    result = false;
                 }
                 finally
                 {
@@ -550,7 +551,7 @@ namespace TacxCourseInfo.NET
                 {
                     try
                     {
-                        log.Debug("öffne DB: " + Database.connection.ConnectionString);
+                        log.Debug("öffne DB: " + getDbPath());
                     }
                     catch (Exception)
                     {
@@ -1908,7 +1909,8 @@ namespace TacxCourseInfo.NET
             SQLiteCommand cmd = new SQLiteCommand(sql, Database.connection);
             SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
             DataSet ds = new DataSet();
-            DataTable dt = null;
+            // An empty table stands in when the fill fails, so the columns below can still be added.
+            DataTable dt = new DataTable();
             try
             {
                 da.Fill(ds);
@@ -1918,6 +1920,8 @@ namespace TacxCourseInfo.NET
             {
                 log.Error(e);
             }
+            da.Dispose();
+            cmd.Dispose();
             addColumnWindStrength(dt);
             addColumnWindDirection(dt);
             addColumnRuns(dt);
@@ -1941,7 +1945,8 @@ namespace TacxCourseInfo.NET
             cmd.Parameters.AddWithValue("@course", name);
             SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
             DataSet ds = new DataSet();
-            DataTable dt = null;
+            // An empty table stands in when the fill fails, so the columns below can still be added.
+            DataTable dt = new DataTable();
             try
             {
                 da.Fill(ds);
@@ -1951,6 +1956,8 @@ namespace TacxCourseInfo.NET
             {
                 log.Error(e);
             }
+            da.Dispose();
+            cmd.Dispose();
             addColumnWindStrength(dt);
             addColumnWindDirection(dt);            
             return dt;

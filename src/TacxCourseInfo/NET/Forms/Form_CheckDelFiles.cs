@@ -70,18 +70,15 @@ namespace TacxCourseInfo.NET.Forms
             // Cancel the asynchronous operation.
             if (backgroundWorker.WorkerSupportsCancellation)
             {
-                // CancelAsync only sets the flag that the loop polls. The rollback below runs at
-                // once and does not wait for the worker to stop.
+                // CancelAsync only sets the flag that the loop polls. The rollback and the closing
+                // follow in RunWorkerCompleted, once the worker has stopped using the database.
                 backgroundWorker.CancelAsync();
             }
-            Database db = Database.getInstance();
-            db.rollback();
-            this.Close();
         }
 
         /// <summary>
         /// Runs on a worker thread. It collects the entries whose file is gone, then deletes them
-        /// on that same thread.
+        /// on that same thread until a cancel stops it.
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -93,6 +90,13 @@ namespace TacxCourseInfo.NET.Forms
             Database db = Database.getInstance();
             foreach (Course course in courses)
             {
+                // A cancel, while checking or deleting, stops the deleting; RunWorkerCompleted
+                // then rolls back what was deleted.
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    break;
+                }
                 db.deleteCourse(course);
             }
         }
@@ -144,7 +148,8 @@ namespace TacxCourseInfo.NET.Forms
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Also reached after a cancel or an exception, so the form always closes once the
-            // worker ends.
+            // worker ends. A cancel is undone here, after the worker has stopped.
+            if (e.Cancelled) Database.getInstance().rollback();
             this.Close();
         }
     }

@@ -48,16 +48,12 @@ namespace TacxCourseInfo.NET.Forms
 
         private void buCancel_Click(object sender, EventArgs e)
         {
-            // If the background process is still running, tell it to cancel.
+            // If the background process is still running, tell it to cancel. The rollback and the
+            // closing follow in RunWorkerCompleted, once the worker has stopped using the database.
             if (this.backgroundWorker.WorkerSupportsCancellation)
             {
                 backgroundWorker.CancelAsync();
             }
-
-            Database d = Database.getInstance();
-            d.rollback();
-
-            this.Close();
         }
 
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
@@ -78,6 +74,13 @@ namespace TacxCourseInfo.NET.Forms
 
             foreach (Course fi in courseList)
             {
+                // A cancel, while reading or writing, stops the writing; RunWorkerCompleted then
+                // rolls back what was written.
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    break;
+                }
                 d.insertCourse(fi);
             }
         }
@@ -149,10 +152,12 @@ namespace TacxCourseInfo.NET.Forms
 
 
         /// <summary>
-        /// Closes the form whether the work finished, was cancelled or failed.
+        /// Closes the form whether the work finished, was cancelled or failed. A cancel is undone
+        /// here, after the worker has stopped.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled) Database.getInstance().rollback();
             // Setting the result ends the modal dialog even while the calling dialog is still the
             // active form, where Mono ignores Close().
             this.DialogResult = DialogResult.OK;

@@ -73,8 +73,8 @@ namespace TacxCourseInfo.NET.Forms
 			// Clearing and reimport run between beginTransaction and endTransaction. The
 			// transaction stays open while the import dialog runs.
 			db.beginTransaction();
-			// Both boxes clear everything and runs alone clears only runs. Every other combination
-			// clears routes.
+			// Both boxes clear everything, runs alone clears only runs and routes alone only
+			// routes. With neither box ticked nothing is cleared.
 			if (cbRun.Checked && cbCourse.Checked)
 			{
 				db.clear(Database.ClearFlag.All);
@@ -85,7 +85,7 @@ namespace TacxCourseInfo.NET.Forms
 				{
 					db.clear(Database.ClearFlag.Runs);
 				}
-				else
+				else if (cbCourse.Checked)
 				{
 					db.clear(Database.ClearFlag.Routes);
 				}

@@ -136,20 +136,31 @@ namespace TacxCourseInfo.NET.SettingPages
                     Settings.Default.Save();
                     return;
                 }
+                // A database already in the new folder is used or deleted, as the user answers,
+                // before anything is closed.
+                string dbPath = Database.getDbPath();
+                string newDbPath = Path.Combine(tbDataDir.Text, Path.GetFileName(dbPath));
+                bool useFound = File.Exists(newDbPath) && MessageBox.Show(resManager.GetString("s0029"), resManager.GetString("s0017"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
                 // The database and the log files are closed before copying, so the database file
                 // can be copied and the old folder deleted.
                 db.closeDB();
                 LogManager.Shutdown();
-                // File.Copy without overwrite throws if a database already exists in the new
-                // folder.
-                File.Copy(Database.getDbPath(), Path.Combine(tbDataDir.Text, Path.GetFileName(Database.getDbPath())));                
+                if(!useFound) {
+                    File.Copy(dbPath, newDbPath, true);
+                }
                 string oldDataDir = Settings.Default.dataDir;
                 Settings.Default.dataDir = tbDataDir.Text;
                 Settings.Default.Save();
                 MessageBox.Show(resManager.GetString("Datenverzeichnis auswählen"), resManager.GetString("s0057"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 // The old data folder is deleted recursively, together with everything in it, and
-                // the application then restarts with the new path.
-                Directory.Delete(oldDataDir, true);
+                // the application then restarts with the new path. A new folder inside the old one
+                // stays: then only the old database is deleted.
+                if(desDataDir.StartsWith(actDataDir)) {
+                    File.Delete(dbPath);
+                }
+                else {
+                    Directory.Delete(oldDataDir, true);
+                }
                 Application.Restart();
                 // Under Mono, Application.Exit called from a dialog leaves the old process running.
                 Environment.Exit(0);
@@ -180,7 +191,7 @@ namespace TacxCourseInfo.NET.SettingPages
 
 
                 //Einstellungen temporär setzen
-                saveSettings();
+                Settings.Default.dataDir = tbDataDir.Text;
 
                 //DB-Instanz erneuern
                 Database.leaveInstance();
@@ -212,7 +223,7 @@ namespace TacxCourseInfo.NET.SettingPages
                         returnValue = true;
                         log.Debug("Datenverzeichnis wurde angelegt:" + tbDataDir.Text);
                     }
-                    catch(ArgumentException ex) {
+                    catch(Exception ex) {
                         log.Error("Fehler Anlegen Datenverzeichnis " + tbDataDir.Text, ex);
                         MessageBox.Show(resManager.GetString("s0094"), resManager.GetString("s0031"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
