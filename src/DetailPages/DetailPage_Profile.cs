@@ -102,7 +102,7 @@ namespace TacxCourseInfo.NET.DetailPages
 
             // Appends the last height if it was not already kept, so the profile ends at the true
             // final value.
-            if (i != stepSize && i != -1) 
+            if (i != stepSize && i != 0) 
                 profilePoints.Add(height);
 
             double actualDistance = 0;

@@ -291,15 +291,16 @@ namespace TacxCourseInfo.NET.DetailPages
         /// <returns></returns>
         public List<String> getOpponents()
         {
-            // Reads selected rows, not ticked boxes; because MultiSelect is off, at most one path
-            // comes back.
-            DataGridViewSelectedRowCollection rowColl = this.dataGridViewResults.SelectedRows;
+            // Reads the ticked boxes and gives each ride's full file path, as the opponent
+            // provider holds it.
+            DataGridViewRowCollection rowColl = this.dataGridViewResults.Rows;
             List<String> opponents = new List<String>();
 
             int i = 0;
             foreach (DataGridViewRow row in rowColl)
             {
-                opponents.Add((String)row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.path)].Value);
+                if (!true.Equals(row.Cells[0].Value)) continue;
+                opponents.Add(System.IO.Path.Combine((String)row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.path)].Value, (String)row.Cells[Enum.GetName(typeof(TacxCourseInfo.NET.Database.FieldsViewRun), TacxCourseInfo.NET.Database.FieldsViewRun.file)].Value));
                 i++;
 
                 // Stops after five paths, matching the opponent limit.

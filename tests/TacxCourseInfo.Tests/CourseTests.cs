@@ -77,6 +77,8 @@ namespace TacxCourseInfo.Tests
             db.setPropertie(guid, Database.Prop.OwnName, "Rider2");
             db.setPropertie(guid, Database.Prop.OwnTeam, "Team Rider2");
             importAndStart(2);
+            Form_Main closed = new Form_Main();
+            closed.Dispose();
             openDetails("Coast");
             ((TabControl)field(main, "tabControlMain")).SelectedIndex = 0;
 
@@ -93,6 +95,7 @@ namespace TacxCourseInfo.Tests
             Assert.NotEqual(Color.Yellow, results.Rows[2].DefaultCellStyle.BackColor);
             var chart = (System.Windows.Forms.DataVisualization.Charting.Chart)field(field(main, "profile"), "chartProfile");
             Assert.Equal(20, chart.Series["profile"].Points.Count);
+            Assert.Null(field(field(closed, "courseInfo"), "pilotroute"));
         }
 
         [Fact]
@@ -115,6 +118,7 @@ namespace TacxCourseInfo.Tests
             // the last row the grid shows is a result, as the user clicks it
             call(page, "dataGridViewResults_CellClick", results, new DataGridViewCellEventArgs(0, results.Rows.Count - 1));
             Assert.Equal(5, OpponentProvider.OpponentProv.getInstance().getOpponetsList().Count);
+            Assert.Equal(OpponentProvider.OpponentProv.getInstance().getOpponetsList().OrderBy(p => p), ((System.Collections.Generic.List<string>)call(page, "getOpponents")).OrderBy(p => p));
         }
     }
 }

@@ -35,6 +35,9 @@ namespace TacxCourseInfo.Tests
                 Assert.Contains(question, closeDialogs(() => call(main, "checkForUpdates")));
                 File.WriteAllText(versionFile, "1.1");
                 Assert.Empty(closeDialogs(() => call(main, "checkForUpdates")));
+                // an error page instead of a version: the check failed
+                File.WriteAllText(versionFile, "<html>Not Found</html>");
+                Assert.Contains(((ResourceManager)field(typeof(Form_Main), "resManager")).GetString("s0091"), closeDialogs(() => call(main, "checkForUpdates")));
             }
             finally
             {

@@ -158,9 +158,9 @@ namespace TacxCourseInfo.NET
             if ((lang != null) && (lang != string.Empty))
             {
                 // The specific culture drives number and date formatting, including the grid
-                // formats and the version parsing in checkForUpdates. The plain culture picks the
-                // language of the resource strings. This must run before InitializeComponent, or
-                // the form's localized resources load in the default language.
+                // formats. The plain culture picks the language of the resource strings. This must
+                // run before InitializeComponent, or the form's localized resources load in the
+                // default language.
                 Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture(lang);
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(lang);
             }
@@ -229,9 +229,16 @@ namespace TacxCourseInfo.NET
                 //vom Rest den letzten der zwei Punkte abztrennen
                 lastdot = v2.LastIndexOf('.');
                 v2 = v2.Substring(0, lastdot);
-                //diese Werte in Zahlen umwandeln 
-                double version = Convert.ToDouble(v2);
-                double newversion = Convert.ToDouble(newVersion);
+                //diese Werte in Versionen umwandeln, die Teil für Teil verglichen werden (1.10 ist neuer als 1.9)
+                Version version = new Version(v2);
+                Version newversion;
+                if (!Version.TryParse(newVersion.Trim(), out newversion))
+                {
+                    // What the server sent is no version, such as an error page: the check failed.
+                    log.Error("Fehler bei Updateprüfung, keine Version: " + newVersion);
+                    MessageBox.Show(resManager.GetString("s0069"), resManager.GetString("s0091"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    return;
+                }
 
                 //Versionen verlgeichen
                 if (version < newversion)
@@ -549,6 +556,10 @@ namespace TacxCourseInfo.NET
             {
                 log.Error("Fehler Einstellungen:\n", ex);
             }
+            finally
+            {
+                dlgInfo.Dispose();
+            }
         }
 
         /// <summary>
@@ -628,8 +639,9 @@ namespace TacxCourseInfo.NET
         private void textBox1_TextChanged(object sender, EventArgs e)
         {
             // The input is uppercased to match the course_uppercase column, which makes the LIKE
-            // search case-insensitive. Example: "alp" becomes LIKE '%ALP%'.
-            string filterValue = ((TextBox)sender).Text.ToUpper();
+            // search case-insensitive. Example: "alp" becomes LIKE '%ALP%'. Wildcards and brackets
+            // are put in brackets, so they are searched as they are typed.
+            string filterValue = System.Text.RegularExpressions.Regex.Replace(((TextBox)sender).Text.ToUpper(), @"[\[\]\*%]", "[$0]");
             if (filterValue == "")
                 bindingSource.Filter = "";
             else

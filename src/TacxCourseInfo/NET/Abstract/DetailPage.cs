@@ -24,9 +24,16 @@ namespace TacxCourseInfo.NET.Abstract {
         /// Konstruktor meldet sich beim Pilotrouten-Provider an
         /// </summary>
         public DetailPage() {
-            // Every instance subscribes to the shared provider and never unsubscribes, so the
-            // provider keeps each page alive and notifies it for the life of the program.
+            // Every instance subscribes to the shared provider until it is disposed.
             PilotrouteProvider.PilotrouteProv.pilotrouteChanged += new PilotrouteProvider.EventHandler(pilotrouteChanged);
+        }
+
+        /// <summary>
+        /// Meldet sich beim Pilotrouten-Provider ab
+        /// </summary>
+        protected override void Dispose(bool disposing) {
+            PilotrouteProvider.PilotrouteProv.pilotrouteChanged -= new PilotrouteProvider.EventHandler(pilotrouteChanged);
+            base.Dispose(disposing);
         }
 
         /// <summary>

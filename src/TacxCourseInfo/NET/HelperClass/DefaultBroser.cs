@@ -22,15 +22,15 @@ namespace TacxCourseInfo.NET.HelperClass
                 {
                     // The key's default value holds the open command. It is lowercased so the
                     // ".exe" search ignores case.
-                    result = key.GetValue(null).ToString().ToLower();
+                    result = key.GetValue(null, string.Empty).ToString().ToLower();
                 }
-                // A quoted command such as "\"c:\b\x.exe\" -url" is cut after ".exe", and its
-                // first character is dropped, giving c:\b\x.exe.
+                // A command such as "\"c:\b\x.exe\" -url" is cut after ".exe", and an opening
+                // quote is dropped, giving c:\b\x.exe.
                 if (!result.EndsWith("exe") && result.LastIndexOf(".exe") >= 0)
                 {
              // remove arguments
                     result = result.Substring(0, result.LastIndexOf(".exe") + 4);
-                    result = result.Substring(1);
+                    result = result.TrimStart('"');
                 }
             }
             finally

@@ -199,6 +199,7 @@ namespace TacxCourseInfo.NET.HelperClass {
                 // below runs only after the ride has finished.
                 tacxProcess.WaitForExit();
                 log.Debug("Programm wurde beendet mit Returncode " + tacxProcess.ExitCode);
+                tacxProcess.Dispose();
 
             }
             catch(Exception ex) {
@@ -339,11 +340,13 @@ namespace TacxCourseInfo.NET.HelperClass {
                     log.Debug("Pilotroute kopiert: " + sorFile + " nach " + desFile);
                 }
                 catch(System.IO.IOException ex) {
+                    // As a folder that cannot be made, a failed copy ends the start.
                     log.Error("Fehler beim kopieren Pilotroute: " + ex.Message);
+                    throw;
                 }
             }
-            // The path is redirected even when the copy failed, so later reads use the target
-            // folder.
+            // A failed copy has ended the start above, so the target folder holds the file that
+            // later reads use.
             course.setPath(desDir);
         }
 
@@ -394,7 +397,9 @@ namespace TacxCourseInfo.NET.HelperClass {
                     log.Debug("Pilotroute kopiert: " + path + " nach " + desFile);
                 }
                 catch(System.IO.IOException ex) {
+                    // As a folder that cannot be made, a failed copy ends the start.
                     log.Error("Fehler beim kopieren Pilotroute: " + ex.Message);
+                    throw;
                 }
             }
         }
