@@ -207,7 +207,7 @@ namespace TacxCourseInfo.NET
 
         public static void leaveInstance()
         {
-            if ((instance != null)&&(instance != null))
+            if (instance != null)
             {
                 log.Debug("Schließe DB");
                 Database.instance.closeDB();
@@ -1572,8 +1572,8 @@ namespace TacxCourseInfo.NET
         }        
 
         /// <summary>
-        /// Only the course row is removed. Its rider, team and terrain stay until the check methods
-        /// remove orphans.
+        /// Only the course row is removed. Its rider and team stay until the check methods remove
+        /// orphans; its terrain stays.
         /// </summary>
         public void deleteCourse(Course course)
         {
@@ -1817,7 +1817,7 @@ namespace TacxCourseInfo.NET
                 SQLiteDataReader reader = null;
                 try
                 {
-                    Boolean doit = false;
+                    Boolean teamExists = false;
                     if (rider.getTeam() != null)
                     {
                         command.CommandText = "SELECT COUNT(*) FROM team WHERE " + FieldsTeam.id +
@@ -1829,11 +1829,11 @@ namespace TacxCourseInfo.NET
                         {
                             if (reader.GetInt16(0) > 0)
                             {
-                                doit = true;
+                                teamExists = true;
                             }
                         }
                     }
-                    if (!doit)
+                    if (!teamExists)
                     {
                         Team defTeam = getTeam("Tacx", true);
                         rider.setTeam(defTeam);
@@ -1971,12 +1971,11 @@ namespace TacxCourseInfo.NET
         {
             string columnName = Enum.GetName(typeof(FieldsViewPilotAdd), FieldsViewPilotAdd.countRuns);
             dt.Columns.Add(columnName, typeof(int));
-            DataRowCollection rows = dt.Rows;
             if (instance == null)
             {
                 instance = Database.getInstance();
             }
-            foreach (DataRow row in rows)
+            foreach (DataRow row in dt.Rows)
             {
                 SQLiteCommand command = new SQLiteCommand(Database.connection);
                 SQLiteDataReader reader = null; 
@@ -2024,8 +2023,7 @@ namespace TacxCourseInfo.NET
         {
             string columnName = Enum.GetName(typeof(FieldsViewPilotAdd), FieldsViewPilotAdd.winDirectionText);
             dataTable.Columns.Add(columnName, typeof(string));
-            DataRowCollection rows = dataTable.Rows;
-            foreach (DataRow row in rows)
+            foreach (DataRow row in dataTable.Rows)
             {
                 row[columnName] = HelperClass.TranslateWindDirection.text(Convert.ToInt16(row[Enum.GetName(typeof(FieldsViewRun), FieldsViewRun.winddirection)].ToString()));
             }
@@ -2039,8 +2037,7 @@ namespace TacxCourseInfo.NET
         {
             string columnName = Enum.GetName(typeof(FieldsViewPilotAdd), FieldsViewPilotAdd.winStrengthText);
             dataTable.Columns.Add(columnName, typeof(string));
-            DataRowCollection rows = dataTable.Rows;
-            foreach (DataRow row in rows)
+            foreach (DataRow row in dataTable.Rows)
             {
                 row[columnName] = HelperClass.TranslateWindStrength.text(row[Enum.GetName(typeof(FieldsViewRun), FieldsViewRun.windstrength)].ToString());
             }

@@ -87,24 +87,24 @@ namespace TacxCourseInfo.NET.Forms
         {
            List<Course> pilotRoutes = db.getPilotRoutes();
            String filename;
-           foreach(Course something in pilotRoutes)
+           foreach(Course route in pilotRoutes)
            {
-               filename = something.getPath() + "\\" + something.getFile();
+               filename = route.getPath() + "\\" + route.getFile();
                log.Debug("Prüfe Datei " + filename);
                if(File.Exists(filename) == false) 
                {
-                   db.deleteCourse(something);
+                   db.deleteCourse(route);
                }
            }
 
            List<Course> runs = db.getRuns();
-           foreach (Course something in runs)
+           foreach (Course run in runs)
            {
-               filename = something.getPath() + "\\" + something.getFile();
+               filename = run.getPath() + "\\" + run.getFile();
                log.Debug("Prüfe Datei " + filename);
                if (File.Exists(filename) == false)
                {
-                   db.deleteCourse(something);
+                   db.deleteCourse(run);
                }
            }
         }

@@ -27,13 +27,13 @@ namespace TacxCourseInfo.NET.Forms
             InitializeComponent();
             this.Text = titel;
             InitializeBackgroundWorker();
-            int I = 0;
+            int count = 0;
 
             if (filesList != null)
             {
-                I += filesList.Count;
+                count += filesList.Count;
             }
-            progressBar.Maximum = I;
+            progressBar.Maximum = count;
             backgroundWorker.RunWorkerAsync(filesList);
         }
 
@@ -72,7 +72,7 @@ namespace TacxCourseInfo.NET.Forms
 
             Database d = Database.getInstance();
 
-            foreach (Course fi in courseList)
+            foreach (Course course in courseList)
             {
                 // A cancel, while reading or writing, stops the writing; RunWorkerCompleted then
                 // rolls back what was written.
@@ -81,7 +81,7 @@ namespace TacxCourseInfo.NET.Forms
                     e.Cancel = true;
                     break;
                 }
-                d.insertCourse(fi);
+                d.insertCourse(course);
             }
         }
 
@@ -140,12 +140,12 @@ namespace TacxCourseInfo.NET.Forms
             String CurFile = (String)e.UserState;
             // Only the last 60 characters of the path are shown so the file name stays visible.
             // For example, a 100-character path shows characters 40 to 99.
-            int A = 60;
-            if (CurFile.Length < A)
+            int length = 60;
+            if (CurFile.Length < length)
             {
-                A = CurFile.Length;
+                length = CurFile.Length;
             }
-            laLine1.Text = CurFile.Substring(CurFile.Length - A, A);
+            laLine1.Text = CurFile.Substring(CurFile.Length - length, length);
 
             progressBar.Value++;
         }

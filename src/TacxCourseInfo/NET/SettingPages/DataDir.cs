@@ -111,13 +111,13 @@ namespace TacxCourseInfo.NET.SettingPages
             string desDataDir = tbDataDir.Text;
             
             //Sicherstellen dass am Ende ein Verzeichnistreener sind
-            string nn = Convert.ToString(Path.DirectorySeparatorChar);
+            string separator = Convert.ToString(Path.DirectorySeparatorChar);
             // Both paths end in a separator before the comparison, so "C:\x" and "C:\x\" count as
             // the same folder and do not trigger a move.
-            if(!actDataDir.EndsWith(nn)) {
+            if(!actDataDir.EndsWith(separator)) {
                 actDataDir = actDataDir + Path.DirectorySeparatorChar;
             }
-            if(!desDataDir.EndsWith(nn)) {
+            if(!desDataDir.EndsWith(separator)) {
                 desDataDir = desDataDir + Path.DirectorySeparatorChar;
             }
 

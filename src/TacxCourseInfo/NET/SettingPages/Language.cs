@@ -46,7 +46,7 @@ namespace TacxCourseInfo.NET.SettingPages
 			{
 				cbLanguage.Items.Add(language);
 			}
-			//ohne Einstellung gilt die Sprache des Betriebssystems
+			//ohne Einstellung gilt die Vorgabesprache (Englisch)
 			if (TacxCourseInfo.NET.Properties.Settings.Default.Language == string.Empty)
 			{
 				// An empty setting is filled with the default culture "en" in memory. It is
