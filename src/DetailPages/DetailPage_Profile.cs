@@ -113,9 +113,8 @@ namespace TacxCourseInfo.NET.DetailPages
             // is drawn.
             double distanceStep = distance / profilePoints.Count;
 
-            foreach (float val in profilePoints)
+            foreach (float y in profilePoints)
             {
-                float y = (float)val;
                 this.chartProfile.Series["profile"].Points.AddXY(actualDistance, y);
 
                 if (y < min) min = y;

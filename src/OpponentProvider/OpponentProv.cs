@@ -60,11 +60,10 @@ namespace OpponentProvider
 
         protected virtual void OnOpponentsChanged(List<String> e)
         {
-            EventArgs info = EventArgs.Empty;
             // Handlers always receive EventArgs.Empty and must call getOpponetsList to see the
             // current names.
             if (opponentsChangedImpl != null)
-                opponentsChangedImpl(this, info);
+                opponentsChangedImpl(this, EventArgs.Empty);
 
         }
 

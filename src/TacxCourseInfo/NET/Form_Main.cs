@@ -178,8 +178,8 @@ namespace TacxCourseInfo.NET
             //soll geprüft werden ob es Updates gibt?
             bool checkUpdates = Convert.ToBoolean(db.getPropertie(guid, Database.Prop.UpdateCheck));
 
-            // A missing or empty property converts to false, so no check is made until the setting
-            // has been stored.
+            // A missing property converts to false, so no check is made until the setting has been
+            // stored.
             if (checkUpdates)
             {
                 log.Debug("Prüfe auf Updates");
@@ -273,8 +273,8 @@ namespace TacxCourseInfo.NET
 
             if (db == null)
                 db = Database.getInstance();
-            List<string> dt = db.getTerrains();
-            foreach (string terrain in dt)
+            List<string> terrains = db.getTerrains();
+            foreach (string terrain in terrains)
                 cbTerrains.Items.Add(terrain);
             // The empty entry is added last. Selecting it clears the region filter.
             cbTerrains.Items.Add(""); //für keine Useweahl
@@ -478,14 +478,12 @@ namespace TacxCourseInfo.NET
                 log.Info("Prüfe auf neue Strecken");
                 // New-file detection gets the candidate file list here and passes it to the
                 // dialog. The dialog itself decides what is new.
-                List<ImfList> List = GetFileslist.PilotRoutes();
-                new Forms.Form_CheckNewFiles(List, resManager.GetString("s0068")).ShowDialog();
+                new Forms.Form_CheckNewFiles(GetFileslist.PilotRoutes(), resManager.GetString("s0068")).ShowDialog();
             }
             if (Convert.ToBoolean(db.getPropertie(Program.getAssemblyGUID(), Database.Prop.CheckNewRuns)))
             {
                 log.Info("Prüfe auf neue Ergebnisse");
-                List<ImfList> List = GetFileslist.Runs();
-                new Forms.Form_CheckNewFiles(List, resManager.GetString("s0067")).ShowDialog();
+                new Forms.Form_CheckNewFiles(GetFileslist.Runs(), resManager.GetString("s0067")).ShowDialog();
             }
         }
         /// <summary>

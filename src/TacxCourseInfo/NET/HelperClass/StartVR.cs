@@ -172,8 +172,8 @@ namespace TacxCourseInfo.NET.HelperClass {
                 db = Database.getInstance();
             }
 
-            // Convert.ToInt16 throws on a missing or non-numeric property value and on widths
-            // above 32767. This happens before anything is written to the registry.
+            // Convert.ToInt16 gives 0 for a missing property and throws on a non-numeric value and
+            // on widths above 32767. This happens before anything is written to the registry.
             tr.screenSettings.setWinResWidth(Convert.ToInt16(db.getPropertie(guid, Database.Prop.WindowWidth)));
             tr.screenSettings.setWinResHeight(Convert.ToInt16(db.getPropertie(guid, Database.Prop.WindowHeight)));
             tr.screenSettings.setWindowed(Convert.ToBoolean(db.getPropertie(guid, Database.Prop.StartInWindowmode)));
